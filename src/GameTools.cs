@@ -64,11 +64,10 @@ public class GameTools : MonoBehaviour
 	
     public static IEnumerator ChangeFieldOfView(float value)
     {
-        // The field of view only ever increases, so a target below the current value never ends
-        // the loop.
+        // Steps towards the target from either side.
         while (Mathf.Abs(Camera.main.fieldOfView - value) > 0.1f)
         {
-            Camera.main.fieldOfView += Time.deltaTime * 20;
+            Camera.main.fieldOfView = Mathf.MoveTowards(Camera.main.fieldOfView, value, Time.deltaTime * 20);
             yield return null;
         }
         Camera.main.fieldOfView = value;
@@ -85,15 +84,15 @@ public class GameTools : MonoBehaviour
 
     public static float Convert_Meters_Per_Second_To_Kilometers_Per_Hour(float value)
     {
-        // This factor differs from the exact 3.6; 10 m/s gives 76 here.
-        return value * 7.6f;
+        // 1 m/s is 3.6 km/h, so 10 m/s gives 36.
+        return value * 3.6f;
     }
 	
     /// <summary>
-    /// The body is empty, so every GameTools.Log call has no effect.
+    /// Writes the message to the log.
     /// </summary>
     internal static void Log(object message)
     {
-		
+		Debug.Log(message);
     }
 }

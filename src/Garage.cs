@@ -127,6 +127,7 @@ public class Garage : MonoBehaviour
                 PlayerPrefs.SetInt(GameTools.ViewCarIndex, index);
                 GarageUI.Instance.TheLock.SetActive(CurrentIndex > UserData.UnlockedLevel / 2);
                 GarageUI.Instance.LockedCarMessage.text = "Need to unlock level " + CurrentIndex * 2;
+                GarageUI.Instance.SetCarParameters(car.name, car.Acceleration, car.TopSpeed, car.Handling);
             }
             else
                 car.gameObject.SetActive(false);

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Opens the close car view when its collider is clicked; the coroutine only waits one frame.
+/// Opens the close car view when its collider is clicked, moving the camera there and back.
 /// </summary>
 public class GarageView : MonoBehaviour {
 	public GameObject BackButton;
@@ -13,7 +13,16 @@ public class GarageView : MonoBehaviour {
 	}
 
 	IEnumerator ChangeTransform () {
-		yield return null;
+		// The collider is off in the car view and back on after DefView.
+		Transform to = collider.enabled ? DefViewTransform : CarViewTransform;
+		BackButton.SetActive (!collider.enabled);
+		float t = Time.deltaTime * 3f;
+		while (t <= 1f) {
+			Cam.position = Vector3.Lerp (Cam.position, to.position, t);
+			Cam.rotation = Quaternion.Lerp (Cam.rotation, to.rotation, t);
+			t += Time.deltaTime * 3f;
+			yield return null;
+		}
 	}
 
 	void CarView () {

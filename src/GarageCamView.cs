@@ -1,0 +1,5 @@
+public enum GarageCamView
+{
+    Default,
+    Car
+}
