@@ -9,6 +9,7 @@ public class Acar : MonoBehaviour
     public float TurnSpeed = 60;
     public float BrakePower = 3;
     public float NitroPower = 30;
+    public float MaxSpeed = 30;
     /// <summary>Seconds of nitro left.</summary>
     public float Nitro = 3;
     [HideInInspector] public float SteerInput;
@@ -33,19 +34,20 @@ public class Acar : MonoBehaviour
             SteerInput = Mathf.Clamp(Input.acceleration.x, -1, 1);
         transform.Rotate(Vector3.up * SteerInput * TurnSpeed * Time.deltaTime);
 
-        // The car goes where it points.
         var body = rigidbody;
-        body.velocity = transform.forward * body.velocity.magnitude;
         body.AddForce(transform.forward * TorqueInput * Power);
         if (_braking)
             body.velocity = body.velocity * (1 - Mathf.Clamp01(BrakePower * Time.deltaTime));
-        if (_nitroOn && Nitro > 0 && !DisableNitroEffect)
+        var nitro = _nitroOn && Nitro > 0 && !DisableNitroEffect;
+        if (nitro)
         {
             body.AddForce(transform.forward * NitroPower);
             Nitro -= Time.deltaTime;
         }
+        // The car goes where it points; nitro lets it go half as fast again.
+        body.velocity = transform.forward * Mathf.Min(body.velocity.magnitude, nitro ? MaxSpeed * 1.5f : MaxSpeed);
         if (_engineAudio)
-            audio.pitch = 1 + body.velocity.magnitude / Power;
+            audio.pitch = 1 + body.velocity.magnitude / MaxSpeed;
     }
 
     public void UseNitro()

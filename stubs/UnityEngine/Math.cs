@@ -74,17 +74,18 @@ namespace UnityEngine
         {
             get
             {
-                var f = this * Vector3.forward;
-                var u = this * Vector3.up;
-                var r = this * new Vector3(1, 0, 0);
-                return new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(r.y, u.y)));
+                // From the rotation matrix's forward (m02, m12, m22) and its right and up rows.
+                double m02 = 2 * (x * z + w * y), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
+                var level = Math.Sqrt(m02 * m02 + m22 * m22);
+                if (level < 1e-6)
+                    return new Vector3(Degrees(Math.Atan2(-m12, level)), Degrees(Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z))), 0);
+                return new Vector3(Degrees(Math.Atan2(-m12, level)), Degrees(Math.Atan2(m02, m22)), Degrees(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
             }
         }
 
         private static float Degrees(double radians)
         {
-            var degrees = (float)(radians * 180 / Math.PI);
-            degrees = degrees < 0 ? degrees + 360 : degrees;
+            var degrees = (float)((radians * 180 / Math.PI + 360) % 360);
             return degrees >= 359.9995f ? 0 : degrees;
         }
 
@@ -133,6 +134,7 @@ namespace UnityEngine
         public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
         public static float Clamp01(float value) { return Math.Clamp(value, 0, 1); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
 
         public static float MoveTowards(float current, float target, float maxDelta)
         {

@@ -29,6 +29,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<object, object>();
             var clone = Copy(original, null, map);
+            clone.name += "(Clone)";
             // References inside the original hierarchy point into the clone, as in Unity.
             foreach (var component in map.Values.OfType<Component>())
                 for (var type = component.GetType(); type != typeof(Component); type = type.BaseType)
@@ -135,6 +136,11 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component
         {
             return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>() where T : Component
+        {
+            return components.OfType<T>().ToArray();
         }
 
         public T AddComponent<T>() where T : Component, new()
