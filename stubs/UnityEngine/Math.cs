@@ -125,7 +125,6 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b, a;
     }
 
     public static class Mathf
