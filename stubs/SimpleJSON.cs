@@ -83,37 +83,29 @@ namespace SimpleJSON
             switch (text[at])
             {
                 case '{':
-                    var obj = new JSONClass();
-                    at++;
-                    Skip(text, ref at);
-                    while (text[at] != '}')
-                    {
-                        var key = ReadString(text, ref at);
-                        Expect(text, ref at, ':');
-                        obj.Items[key] = Read(text, ref at);
-                        Skip(text, ref at);
-                        if (text[at] == ',')
-                            Expect(text, ref at, ',');
-                        else if (text[at] != '}')
-                            throw new FormatException("Expected ',' or '}' at " + at);
-                    }
-                    at++;
-                    return obj;
                 case '[':
-                    var array = new JSONArray();
+                    var close = text[at] == '{' ? '}' : ']';
+                    JSONNode node = close == '}' ? new JSONClass() : new JSONArray();
                     at++;
                     Skip(text, ref at);
-                    while (text[at] != ']')
+                    while (text[at] != close)
                     {
-                        array.Add(Read(text, ref at));
+                        if (node is JSONClass obj)
+                        {
+                            var key = ReadString(text, ref at);
+                            Expect(text, ref at, ':');
+                            obj.Items[key] = Read(text, ref at);
+                        }
+                        else
+                            ((JSONArray)node).Add(Read(text, ref at));
                         Skip(text, ref at);
                         if (text[at] == ',')
-                            Expect(text, ref at, ',');
-                        else if (text[at] != ']')
-                            throw new FormatException("Expected ',' or ']' at " + at);
+                            at++;
+                        else if (text[at] != close)
+                            throw new FormatException("Expected ',' or '" + close + "' at " + at);
                     }
                     at++;
-                    return array;
+                    return node;
                 case '"':
                     return new JSONNode { Value = ReadString(text, ref at) };
                 default:
