@@ -96,7 +96,10 @@ using UnityEngine;
 
             // On a failed or empty response the coroutine ends and BackscreenAdsReady stays false.
             if (!string.IsNullOrEmpty(jsonWWW.error) || string.IsNullOrEmpty(jsonWWW.text))
+            {
+                jsonWWW.Dispose();
                 yield break;
+            }
 
             JSONNode rootNode = JSON.Parse(jsonWWW.text);
 
@@ -126,8 +129,13 @@ using UnityEngine;
         {
             var jsonWWW = new WWW(JsonUrl);
             yield return jsonWWW;
-            // Unlike the back-screen fetch, there is no error check here, so a failed request
-            // reaches the parser.
+            // As in the back-screen fetch, a failed or empty response ends the coroutine and
+            // MainAdsReady stays false.
+            if (!string.IsNullOrEmpty(jsonWWW.error) || string.IsNullOrEmpty(jsonWWW.text))
+            {
+                jsonWWW.Dispose();
+                yield break;
+            }
             JSONNode rootNode = JSON.Parse(jsonWWW.text);
             JSONArray sorted = SortJsonAscending(rootNode);
             jsonWWW.Dispose();

@@ -45,10 +45,11 @@ public class Garage : MonoBehaviour
     {
         _toEuler = transform.eulerAngles;
         var index = PlayerPrefs.GetInt(GameTools.ViewCarIndex, 0);
+        CurrentIndex = index;
         ChangeCar(index);
         _currentViewCar = Cars[index];
-        Singleton<GameManager>.Instance.PlayerCarIndex = index;
-        CurrentIndex = index;
+        if (index <= UserData.UnlockedLevel / 2)
+            Singleton<GameManager>.Instance.PlayerCarIndex = index;
 
         // A car at index i needs UnlockedLevel of at least 2*i; with UnlockedLevel 5, cars 0 to 2
         // are open.

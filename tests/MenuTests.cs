@@ -134,7 +134,12 @@ public class MenuTests
     public void StartLoadsLevelWithUnlockedCarOrNamesTheUnlockLevel()
     {
         Garage();
-        Do("Menu LevelButtonsClick 1", "GarageUI ButtonClicks Right", "Menu MenuButtonsClicks Start");
+        Do("Menu LevelButtonsClick 1", "GarageUI ButtonClicks Right");
+        // The garage reopens on the locked car it was left on, which must not become the player's.
+        Engine.Load("Garage");
+        Do("wait 0.1");
+        Assert.Equal(0, Singleton<GameManager>.Instance.PlayerCarIndex);
+        Do("Menu LevelButtonsClick 1", "Menu MenuButtonsClicks Start");
         Assert.Equal("This Car Is Locked. Unlock Level 2 To Unlock It.", Find<Text>("Message").text);
         Do("GarageUI ButtonClicks Left", "Menu MenuButtonsClicks Start", "wait 3.2");
         Assert.Equal("Level1", Application.loadedLevelName);
