@@ -12,7 +12,7 @@ using UnityEngine;
     /// </summary>
     public class GameManager : Singleton<GameManager>
     {
-        #region Ads Fields;
+        #region Ads Fields
 
 	    /// <summary>
 	    /// Index used as the fallback back-screen banner when the requested slot points at this
@@ -87,7 +87,7 @@ using UnityEngine;
         } 
         #endregion
 
-        #region Ij Coroutines
+        #region Coroutines
         private IEnumerator FetchBackscreenAds()
         {
             var jsonWWW = new WWW(IasStaticAds);
@@ -174,9 +174,9 @@ using UnityEngine;
 
             var result = new JSONArray();
 
-            foreach (var jsonArray in sortedList)
+            foreach (var slot in sortedList)
             {
-                result.Add(JSON.Parse(jsonArray.Value));
+                result.Add(JSON.Parse(slot.Value));
             }
             return result;
         }
@@ -192,7 +192,7 @@ using UnityEngine;
             {
                 List<IasMainBannerDetails> temp =
                     mainList.Where(
-                        iasMainBannerDetailse => iasMainBannerDetailse.SlotId == currentIndex).ToList();
+                        banner => banner.SlotId == currentIndex).ToList();
                 if (temp.Count > 0)
                 {
                     splittedList.Add(temp);

@@ -129,7 +129,7 @@ public class GameplayUI : MonoBehaviour
                 break;
 
             case "Camera":
-                #region damnit
+                #region Camera Toggle
                 // Toggles between the follow camera (0) and the fixed second camera mounted at
                 // CamSecond (1).
                 _camFlag = _camFlag == 0 ? 1 : 0;

@@ -60,11 +60,12 @@ public class Garage : MonoBehaviour
 
 
     /// <summary>
-    /// The left flag moves to the next index, wrapping from the last car to the first and back.
+    /// With next set it moves to the next index, else to the previous, wrapping from the last car
+    /// to the first and back.
     /// </summary>
-    public void Scroll(bool left)
+    public void Scroll(bool next)
     {
-        if (left)
+        if (next)
         {
             if (CurrentIndex < Cars.Count - 1)
             {

@@ -8,14 +8,14 @@ public class IASBanner : MonoBehaviour
 {
 	public bool IsBackscreen;
 	public int Id;
-	private RawImage _texture;
+	private RawImage _image;
 	private string _url;
 	private bool _loaded;
 	
 	void Awake ()
 	{
-		_texture = GetComponent<RawImage>();
-		_texture.enabled = false;
+		_image = GetComponent<RawImage>();
+		_image.enabled = false;
 	}
 	
 	void OnEnable ()
@@ -30,11 +30,11 @@ public class IASBanner : MonoBehaviour
 		{
 			if ((IsBackscreen && Singleton<GameManager>.Instance.BackscreenAdsReady) || (!IsBackscreen && Singleton<GameManager>.Instance.MainAdsReady))
 			{
-				_texture.texture = Singleton<GameManager>.Instance.GetAdTexture(IsBackscreen, Id, ref _url);
+				_image.texture = Singleton<GameManager>.Instance.GetAdTexture(IsBackscreen, Id, ref _url);
 				// A collider is added on every load, so repeated enables stack BoxColliders on the
 				// same object.
-				_texture.gameObject.AddComponent<BoxCollider>();
-				_texture.enabled = true;
+				_image.gameObject.AddComponent<BoxCollider>();
+				_image.enabled = true;
 				_loaded = true;
 			}
 		}

@@ -36,9 +36,9 @@ public class MouseDrag : MonoBehaviour
 		Acar.Instance.SteerInput = Mathf.Clamp(-_direction * fp.y * _coef * 0.025f, -1, 1);
 	}
 
-	void OnPress (bool presssed)
+	void OnPress (bool pressed)
 	{
-		if (!presssed)
+		if (!pressed)
 		{
 			// Releasing recentres the wheel, zeroes steering and resets the drag markers for the
 			// next touch.
