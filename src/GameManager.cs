@@ -143,18 +143,18 @@ using UnityEngine;
 
             foreach (JSONNode node in sorted)
             {
-                JSONNode sloturl = node["adurl"];
-                JSONNode slotimg = node["imgurl"];
-                JSONNode slotid = node["slotid"];
+                string sloturl = node["adurl"];
+                string slotimg = node["imgurl"];
+                string slotid = node["slotid"];
 
                 // Self-promoting banners are dropped here as in the back-screen fetch.
-                if (!((string)sloturl).Contains(BundleId))
+                if (!sloturl.Contains(BundleId))
                 {
-                    var imgWww = new WWW((string) slotimg);
+                    var imgWww = new WWW(slotimg);
                     yield return imgWww;
 
-                    mainAdsContainer.Add(new IasMainBannerDetails((string) sloturl, imgWww.texture,
-                        int.Parse(((string) slotid)[0].ToString())));
+                    mainAdsContainer.Add(new IasMainBannerDetails(sloturl, imgWww.texture,
+                        int.Parse(slotid[0].ToString())));
                     imgWww.Dispose();
                 }
             }

@@ -38,7 +38,7 @@ public class Garage : MonoBehaviour
         // After sorting, saved car indices refer to the speed order, so changing TopSpeed values
         // shifts which car an index means.
         Cars = Cars.OrderBy(car => car.TopSpeed).ToList();
-        audio.volume = (float)UserData.Music;
+        audio.volume = UserData.Music;
     }
 
     void Start()
