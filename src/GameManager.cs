@@ -64,8 +64,8 @@ using UnityEngine;
             MainAds = new List<List<IasMainBannerDetails>>();
             StartCoroutine(FetchBackscreenAds());
             StartCoroutine(FetchMainAds());
-	        // A sleep timeout of -1 keeps the screen from dimming during play.
-	        Screen.sleepTimeout = -1;
+	        // Keeps the screen from dimming during play.
+	        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
 
         #region Update

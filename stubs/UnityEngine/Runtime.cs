@@ -35,6 +35,11 @@ namespace UnityEngine
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     /// <summary>Saved values, kept in memory.</summary>
     public static class PlayerPrefs
     {
